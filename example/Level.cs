@@ -51,7 +51,9 @@ public static class Level
 		controller.totalcars = 3;
 		controller.soldierclone = Make("soldier", new Vector3(0, -100, 0));
 		controller.soldierclone.AddComponent<Animation>();
-		controller.soldierclone.AddComponent<SoldierRun>().speed = 5;
+		SoldierRun run = controller.soldierclone.AddComponent<SoldierRun>();
+		run.speed = 5;
+		run.enabled = false;
 
 		Playerselect select = cam.AddComponent<Playerselect>();
 		select.totalenemy = 3;

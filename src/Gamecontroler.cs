@@ -38,7 +38,7 @@ public class Gamecontroler : MonoBehaviour
 
 			// Kinematic stops physics from moving the vehicle while the soldier runs.
 			GameObject.FindWithTag ("MainCamera").GetComponent<Playerselect> ().getvehcle ().GetComponent<Rigidbody> ().isKinematic = true;
-			soldierclone.gameObject.GetComponent<SoldierRun> ().enabled = true;
+			soldier.GetComponent<SoldierRun> ().enabled = true;
 			soldier.GetComponent<SoldierRun> ().onstartsoldier (target);
 
 			// Started by name, so renaming delay5 breaks this call without a compile error.

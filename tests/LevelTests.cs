@@ -155,6 +155,7 @@ public class LevelTests
 		GameObject soldier = Level.Find("soldier(Clone)");
 		Assert.Equal((20f, "Run"), (soldier.transform.position.x, soldier.GetComponent<Animation>().playing));
 		Assert.True(Body("vehicle2").isKinematic);
+		Assert.False(Level.Find("soldier").GetComponent<SoldierRun>().enabled);
 		Run("wait 2.9");
 		Assert.Equal(0, Off(soldier, "enemy2"), 3);
 		Assert.True(Off(cam, "soldier(Clone)") > 0.1);
