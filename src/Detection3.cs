@@ -46,7 +46,7 @@ public class Detection3 : MonoBehaviour
         {
             Debug.Log("crash");
             health_bar.transform.localScale = new Vector3(health_bar.transform.localScale.x - 0.024f, health_bar.transform.localScale.y, health_bar.transform.localScale.z);
-            if (health_bar.transform.localScale.x <= 0.0f)
+            if (health_bar.activeSelf && health_bar.transform.localScale.x <= 0.0f)
             {
                 health_bar.SetActive(false);
                 GameObject.FindWithTag("MainCamera").GetComponent<AudioSource>().enabled = false;
