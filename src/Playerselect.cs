@@ -11,7 +11,7 @@ public class Playerselect : MonoBehaviour {
 	GameObject rocket1,rocket2;
 	
 	void Start () {
-		curenemy.text = string.Empty + enemicounter.ToString () + "/" + totalenemy.ToString ();
+		curenemy.text = enemicounter + "/" + totalenemy;
 		// The saved index picks the same slot in cars, controls and joystick, so all three arrays
 		// must share one order. An unset key gives 0.
 		myvehicle = PlayerPrefs.GetInt("SelectedHorse");
