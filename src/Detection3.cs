@@ -41,7 +41,6 @@ public class Detection3 : MonoBehaviour
     public void OnCollisionEnter(Collision col)
     {
 
-        float speed1 = 0.3F;
         if (col.gameObject.tag == "enemcar")
         {
             Debug.Log("crash");

@@ -45,7 +45,6 @@ public class Detection4 : MonoBehaviour
     public void OnCollisionEnter(Collision col)
     {
 
-        float speed1 = 0.3F;
         if (col.gameObject.tag == "enemcar" && gameObject.tag == "Enemy")
         {
             health_bar.transform.localScale = new Vector3(health_bar.transform.localScale.x - 0.024f, health_bar.transform.localScale.y, health_bar.transform.localScale.z);

@@ -40,7 +40,6 @@ public class Detection5 : MonoBehaviour
     public void OnCollisionEnter(Collision col)
     {
 
-        float speed1 = 0.3F;
         if (col.gameObject.tag == "enemcar")
         {
             Debug.Log("crash");
